@@ -23,7 +23,7 @@ namespace ixroto
             return false;
         }
 
-        public static string convertToString<T>(IEnumerable<T> array)
+        public static string convertToString<T>(this IEnumerable<T> array)
         {
             // Every item, including the last, is followed by the separator, so {1,2} becomes
             // "1,2," and an empty sequence gives "".
@@ -42,7 +42,7 @@ namespace ixroto
             return r;
         }
 
-        public static string convertToString<T>(IEnumerable<T> array, string spliter)
+        public static string convertToString<T>(this IEnumerable<T> array, string spliter)
         {
             StringBuilder sb = new StringBuilder();
             foreach (T item in array)
