@@ -88,13 +88,15 @@ namespace WpfApplication2
 		{
 			List<MapDatabase.Polygon>
 				_Polygons = new List<MapDatabase.Polygon>();
-			// Each stroke is read as a CustomStroke, so the loop expects every stroke on the
-			// canvas to be one.
-			foreach( CustomStroke _CustomStroke in _InkCanvas.Strokes)
+			// Every stroke is saved, the ones drawn in ink mode too; only a CustomStroke carries
+			// an image path.
+			foreach( Stroke _Stroke in _InkCanvas.Strokes)
 			{
+				CustomStroke
+					_CustomStroke = _Stroke as CustomStroke;
 				List< System.Windows.Point>
 					_Points = new List< System.Windows.Point>();
-				foreach( StylusPoint _StylusPoint in _CustomStroke.StylusPoints)
+				foreach( StylusPoint _StylusPoint in _Stroke.StylusPoints)
 				{
 					System.Windows.Point
 						_point = new System.Windows.Point();
@@ -107,6 +109,7 @@ namespace WpfApplication2
 				MapDatabase.Polygon
 					_Polygon = new MapDatabase.Polygon();
 					_Polygon._Points = _Points;
+				if( _CustomStroke != null)
 					_Polygon._path = _CustomStroke._ImagePath;
 				_Polygons.Add( _Polygon);
 			} // end of foreach()
