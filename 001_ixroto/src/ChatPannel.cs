@@ -61,6 +61,7 @@ namespace ixroto
 			// Show and Hide must stay paired so the keyboard is re-enabled.
 			UserKeyboard.EnableAll();
 			visible = false;
+			this.TextBoxMessage.Visibility = Visibility.Hidden;
 		}
 
 		public void Show()

@@ -32,7 +32,10 @@ namespace ixroto
 		{
 			string time = DateTime.Now.ToShortTimeString();
 			StreamWriter sw = null;
-			// Retries on IOException until the file opens for append; other exceptions propagate.
+			int tries = 0;
+			// Retries on IOException up to 100 times until the file opens for append; a message
+			// that still finds no file, as in a folder that does not exist, is dropped. Other
+			// exceptions propagate.
 			do
 			{
 				try
@@ -44,7 +47,9 @@ namespace ixroto
 
 
 				}
-			} while (sw == null);
+			} while (sw == null && ++tries < 100);
+			if (sw == null)
+				return;
 			sw.WriteLine(message);
 			sw.Close();
 		}
@@ -62,8 +67,9 @@ namespace ixroto
 
 			var ex = exc.ExceptionObject as System.Exception;
 			var trace = new StackTrace(ex, true);
-			// Logs frame 1 of the exception's trace, which is the caller of the method that threw.
-			DLog.Write(trace.GetFrame(1), ex.Message);
+			// Logs frame 1 of the exception's trace, which is the caller of the method that threw,
+			// or frame 0 when the method that threw is the trace's only frame.
+			DLog.Write(trace.GetFrame(1) ?? trace.GetFrame(0), ex.Message);
 
 		}
 		static DateTime startTime = Process.GetCurrentProcess().StartTime;
@@ -94,6 +100,8 @@ namespace ixroto
 
 		private static void SetupE()
 		{
+			// Removed first, so setup, which runs setupDebug and setupTrace, registers it once.
+			AppDomain.CurrentDomain.UnhandledException -= CurrentDomain_UnhandledException;
 			AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
 		}
 

@@ -2,6 +2,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace ixroto.Tests
@@ -61,6 +62,15 @@ namespace ixroto.Tests
             Assert.Contains("Count 3\t", text);
             Assert.Contains("Name box\t", text);
             Assert.DoesNotContain("Hidden", text);
+        }
+
+        [Fact]
+        public async Task WriteToALogInAMissingFolderReturns()
+        {
+            DLog.setup(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "log.txt"));
+
+            Task write = Task.Run(() => DLog.Write("lost"));
+            Assert.Same(write, await Task.WhenAny(write, Task.Delay(20000)));
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using ixroto.DHttp;
 using Xunit;
 
@@ -13,7 +14,8 @@ namespace ixroto.Tests
     public class PagesSaverTests
     {
         // A web server on 127.0.0.1 that notes each request as "METHOD path?query body cookie"
-        // and answers with the request's path, setting the cookie s=1 for the whole site.
+        // and answers with the request's path, setting the cookie s=1 for the whole site; a path
+        // that starts with /dead gets 404 Not Found.
         private static HttpListener Serve(List<string> requests, out string prefix)
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -34,6 +36,8 @@ namespace ixroto.Tests
                         lock (requests)
                             requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery + " " + body + " " + context.Request.Headers["Cookie"]);
                         context.Response.Headers.Add("Set-Cookie", "s=1; Path=/");
+                        if (context.Request.Url.AbsolutePath.StartsWith("/dead"))
+                            context.Response.StatusCode = 404;
                         byte[] page = Encoding.ASCII.GetBytes("page " + context.Request.Url.AbsolutePath);
                         context.Response.OutputStream.Write(page, 0, page.Length);
                         context.Response.Close();
@@ -90,6 +94,43 @@ namespace ixroto.Tests
             Assert.Equal(new[] { "1 page /p1", "3 page /p3", "5 page /p5" }, data);
             Assert.Equal(new[] { "POST /p1?q=v q=v ", "POST /p3?q=v q=v s=1", "POST /p5?q=v q=v s=1" }, requests);
             Assert.Equal(3, Directory.GetFiles(saver._OutputFolder).Length);
+        }
+
+        [Fact]
+        public void SaveHtmlOfAListSendsTheSaversCookies()
+        {
+            List<string> requests = new List<string>();
+            string prefix;
+            HttpListener listener = Serve(requests, out prefix);
+            PagesSaver saver = new PagesSaver();
+            saver._OutputFolder = NewFolder();
+            saver._CookieContainer = new CookieContainer();
+            saver._CookieContainer.Add(new Uri(prefix), new Cookie("k", "7"));
+
+            saver.SaveHtml(new List<string> { prefix + "a" });
+            listener.Close();
+
+            Assert.Equal(new[] { "GET /a  k=7" }, requests);
+        }
+
+        [Fact]
+        public async Task SaveHtmlSkipsPagesThatKeepFailing()
+        {
+            List<string> requests = new List<string>();
+            string prefix;
+            HttpListener listener = Serve(requests, out prefix);
+            PagesSaver saver = new PagesSaver();
+            saver._OutputFolder = NewFolder();
+            List<string> data = new List<string>();
+            saver._onData += (text, page) => data.Add(page + " " + text);
+
+            Task save = Task.Run(() => saver.SaveHtml(new List<string> { prefix + "dead", prefix + "b" }));
+            Assert.Same(save, await Task.WhenAny(save, Task.Delay(20000)));
+            saver.SaveHtml(prefix + "dead{0}", 2);
+            listener.Close();
+
+            Assert.Equal(new[] { Path.Combine(saver._OutputFolder, "index2.html") }, Directory.GetFiles(saver._OutputFolder));
+            Assert.Empty(data);
         }
     }
 }

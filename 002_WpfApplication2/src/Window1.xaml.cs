@@ -177,7 +177,16 @@ namespace WpfApplication2
 			_InkCanvas.MouseMove += new MouseEventHandler(_InkCanvas_MouseMove);
 			if( Properties.Settings.Default.FilePath != null && Properties.Settings.Default.FilePath.Length > 0)
 			{
-				OpenFile( Properties.Settings.Default.FilePath);
+				// A remembered map that was moved, deleted or can't be read leaves the canvas empty,
+				// and the next save asks for a path.
+				try
+				{
+					OpenFile( Properties.Settings.Default.FilePath);
+				}
+				catch( System.Exception)
+				{
+					Properties.Settings.Default.FilePath = null;
+				} // end of try
 			} // end of if()
 			// The canvas takes focus so its KeyDown handler gets the mode keys without a click
 			// first.
@@ -232,8 +241,10 @@ namespace WpfApplication2
 				_MemoryStream = new MemoryStream( buffer);
 			_MapDatabase = (MapDatabase) _XmlSerializer.Deserialize( _MemoryStream);
 
-			// The loaded file replaces all strokes instead of adding to them.
+			// The loaded file replaces all strokes instead of adding to them, a polygon still being
+			// built too.
 			_InkCanvas.Strokes.Clear();
+			_StrokeActive = null;
 			foreach( MapDatabase.Polygon _Polygon in _MapDatabase._Polygons)
 			{
 				StylusPointCollection

@@ -47,15 +47,19 @@ namespace ixroto.DHttp
                 Directory.CreateDirectory(_OutputFolder);
 
             MyWebClient _webClient = new MyWebClient();
+            // A saver without a cookie container keeps the client's own one for the whole list.
+            if (_CookieContainer != null)
+                _webClient._CookieContainer = _CookieContainer;
             int c = 0;
             foreach (var url in _Urls)
             {
                 c++;
 
                 byte[] arr = null;
-                // Retries without delay or limit until the download succeeds; a URL that always
-                // fails keeps this loop running forever.
-                while (true)
+                int tries = 0;
+                // Tries up to three times without delay; a URL that still fails is reported and
+                // its file is skipped.
+                while (tries++ < 3)
                 {
                     try
                     {
@@ -65,10 +69,13 @@ namespace ixroto.DHttp
                         arr = _webClient.DownloadData(_c);
                         break;
                     }
-                    catch (WebException)
+                    catch (WebException ex)
                     {
+                        Console.WriteLine("Failed " + ex.Message);
                     }
                 }
+                if (arr == null)
+                    continue;
                 File.WriteAllBytes(Path.Combine(_OutputFolder, "index" + c + ".html"), arr);
                 Console.WriteLine(c);
             }
@@ -85,6 +92,7 @@ namespace ixroto.DHttp
             // 2 and count 6 request pages 1, 3 and 5; the upper bound is inclusive.
             for (int i = _StartFromPage; i <= _HowMuch; i += _Jump)
             {
+                int tries = 0;
                 while (true)
                 {
                     try
@@ -96,13 +104,18 @@ namespace ixroto.DHttp
                     }
                     catch (WebException ex)
                     {
-                        // Retries on any WebException with no delay or limit; ex.InnerException
-                        // can be null here.
-                        Console.WriteLine("Failed " + ex.Message + "\t" + ex.InnerException.Message);
-                        continue;
+                        // Retries on any WebException with no delay, up to three tries; a page
+                        // that still fails is skipped. ex.InnerException is null for an HTTP
+                        // error status.
+                        Console.WriteLine("Failed " + ex.Message + "\t" + (ex.InnerException != null ? ex.InnerException.Message : ""));
+                        if (++tries < 3)
+                            continue;
+                        arr = null;
                     }
                     break;
                 }
+                if (arr == null)
+                    continue;
                 string s = _MyWebClient.Encoding.GetString(arr);
 
                 if (_onData != null)

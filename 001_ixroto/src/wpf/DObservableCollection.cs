@@ -7,6 +7,10 @@ namespace ixroto.wpf
 {    
     public class DObservableCollection<T> : ObservableCollection<T>
     {
+        // What each source held after its last change, since a cleared source is already empty
+        // when its Reset arrives.
+        Dictionary<ObservableCollection<T>, List<T>> _copies = new Dictionary<ObservableCollection<T>, List<T>>();
+
         /// <summary>
         /// Copies the source's current items, then subscribes so later changes in it are mirrored
         /// here. Adding the same source twice subscribes twice, so each change is then applied
@@ -18,6 +22,7 @@ namespace ixroto.wpf
             {
                 this.Add(item);
             }
+            _copies[_observableCollection] = new List<T>(_observableCollection);
             _observableCollection.CollectionChanged += new NotifyCollectionChangedEventHandler(_observableCollection_CollectionChanged);
         }
 
@@ -28,11 +33,10 @@ namespace ixroto.wpf
             switch (e.Action)
             {
 
-                // Removes whatever the sender holds when the event is raised; each Remove drops
-                // only the first equal item here.
+                // Removes what the sender held before the Reset; each Remove drops only the first
+                // equal item here.
                 case NotifyCollectionChangedAction.Reset:
-                    System.Diagnostics.Debugger.Break();
-                    foreach (var item in _observableCollection)
+                    foreach (var item in _copies[_observableCollection])
                     {
                         var tmp = item;
                         this.Remove(tmp);
@@ -57,11 +61,26 @@ namespace ixroto.wpf
                     }
                     break;
 
-                // Replace and Move end up here and are not mirrored.
+                case NotifyCollectionChangedAction.Replace:
+                    foreach (var _item in e.OldItems)
+                    {
+                        this.Remove((T)_item);
+                    }
+                    foreach (var _item in e.NewItems)
+                    {
+                        this.Add((T)_item);
+                    }
+                    break;
+
+                // The items here keep their own order, so a move in the source changes nothing.
+                case NotifyCollectionChangedAction.Move:
+                    break;
+
                 default:
                     System.Diagnostics.Debugger.Break();
                     break;
             }
+            _copies[_observableCollection] = new List<T>(_observableCollection);
         }
     }
 
