@@ -63,7 +63,7 @@ namespace ixroto
         {
             // The copy keeps the source element type, so an int[] gives an int[]; start plus
             // length beyond the source makes Array.Copy throw.
-            Type elementType = (sourceArray.GetType()).GetElementType();
+            Type elementType = sourceArray.GetType().GetElementType();
             System.Array destinationArray = System.Array.CreateInstance(elementType, length);
             System.Array.Copy(sourceArray, start, destinationArray, 0, length);
             return destinationArray;

@@ -16,7 +16,7 @@ namespace ixroto
         /// </summary>
         public static T ConvertPoints<T>(StylusPointCollection _StylusPointCollection) where T : IList<System.Drawing.Point>
         {
-            IList<System.Drawing.Point> List = new List<System.Drawing.Point>() { };
+            IList<System.Drawing.Point> List = new List<System.Drawing.Point>();
 
             foreach (StylusPoint item in _StylusPointCollection)
             {

@@ -18,8 +18,7 @@ namespace ixroto
 		public static string GetDesktopPath()
 		{
 			// DesktopDirectory is the physical folder, not the virtual desktop.
-			string filepath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-			return filepath;
+			return Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
 		}
 	}
 }

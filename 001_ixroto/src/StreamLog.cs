@@ -13,8 +13,6 @@ namespace ixroto
 
         public override int Read(byte[] buffer, int offset, int size)
         {
-            var o = System.Text.Encoding.ASCII.GetString(buffer, offset, size);
-
             // Logs the requested size before reading, not the number of bytes actually read.
             DLog.Write(new System.Diagnostics.StackFrame(0, true), "Received Bytes", size);
             return base.Read(buffer, offset, size);
@@ -24,7 +22,6 @@ namespace ixroto
         {
             // Logged only after the write succeeds, so a failed write is not recorded.
             base.Write(buffer, offset, size);
-            var o = System.Text.Encoding.ASCII.GetString(buffer, offset, size);
             DLog.Write(new System.Diagnostics.StackFrame(0, true), "Sended Bytes", size);
         }
     }

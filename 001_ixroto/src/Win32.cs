@@ -51,9 +51,9 @@ namespace ixroto
 
 			// GetPixel returns a COLORREF laid out as 0x00BBGGRR, so red is the low byte and blue
 			// is the third.
-			byte blue = (byte)(((currentPixelValue >> 0x10) & 0xff));
-			byte green = (byte)(((currentPixelValue >> 8) & 0xff));
-			byte red = (byte)((currentPixelValue & 0xff));
+			byte blue = (byte)((currentPixelValue >> 0x10) & 0xff);
+			byte green = (byte)((currentPixelValue >> 8) & 0xff);
+			byte red = (byte)(currentPixelValue & 0xff);
 
 			return Color.FromRgb(red, green, blue);
 		}

@@ -24,7 +24,7 @@ namespace ixroto
             {
                 points.Add(new Point(point.X, point.Y));
             }
-            return (points);
+            return points;
         }
 
 
@@ -36,8 +36,7 @@ namespace ixroto
             // the ScrollViewer; a custom template breaks these casts. The visual tree exists only
             // after the control is loaded.
             Border border = (Border)VisualTreeHelper.GetChild(_Listbox, 0);
-            ScrollViewer scrollViewer = (ScrollViewer)border.Child;
-            return scrollViewer;
+            return (ScrollViewer)border.Child;
         }
 
         public static BitmapImage LoadImage(string str)

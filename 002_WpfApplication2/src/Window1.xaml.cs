@@ -102,8 +102,8 @@ namespace WpfApplication2
 						_point = new System.Windows.Point();
 					// Coordinates are cut to whole pixels toward zero, e.g. 12.9 becomes 12, so
 					// the XML holds integer positions.
-					_point.X = (double) (int) _StylusPoint.X;
-					_point.Y = (double) (int) _StylusPoint.Y;
+					_point.X = (int) _StylusPoint.X;
+					_point.Y = (int) _StylusPoint.Y;
 					_Points.Add( _point);
 				} // end of foreach()
 				MapDatabase.Polygon
@@ -148,7 +148,7 @@ namespace WpfApplication2
 			System.Windows.Point
 				_Point = e.GetPosition( _InkCanvas);
 			string
-				_str = ((int)_Point.X).ToString() + ":" + ((int)(_Point.Y)).ToString();
+				_str = ((int)_Point.X).ToString() + ":" + ((int)_Point.Y).ToString();
 			_TextBlock.Text = _str;
 		} // end of method
 

@@ -65,8 +65,7 @@ namespace ixroto.DHttp
                     {
                         // The URL text is HTML-decoded first, so entities such as &amp; copied
                         // from page source become real characters.
-                        string _c = HttpUtility.HtmlDecode(url.ToString());
-                        arr = _webClient.DownloadData(_c);
+                        arr = _webClient.DownloadData(HttpUtility.HtmlDecode(url.ToString()));
                         break;
                     }
                     catch (WebException ex)
@@ -149,15 +148,14 @@ namespace ixroto.DHttp
         }
         protected override System.Net.WebRequest GetWebRequest(Uri address)
         {
-            var _o = base.GetWebRequest(address);
-            HttpWebRequest _Obj = (HttpWebRequest)_o;
+            HttpWebRequest _Obj = (HttpWebRequest)base.GetWebRequest(address);
 
             // A null container leaves the request's default, which keeps no cookies between
             // requests.
             if (_CookieContainer != null)
                 _Obj.CookieContainer = _CookieContainer;
 
-            return ((System.Net.WebRequest)_Obj);
+            return _Obj;
         }
     }
 }

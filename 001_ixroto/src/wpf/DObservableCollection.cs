@@ -38,16 +38,14 @@ namespace ixroto.wpf
                 case NotifyCollectionChangedAction.Reset:
                     foreach (var item in _copies[_observableCollection])
                     {
-                        var tmp = item;
-                        this.Remove(tmp);
+                        this.Remove(item);
                     }
                     break;
 
                 case NotifyCollectionChangedAction.Add:
                     foreach (var _item in e.NewItems)
                     {
-                        var item = (T)_item;
-                        this.Add(item);
+                        this.Add((T)_item);
                     }
                     break;
 
@@ -56,8 +54,7 @@ namespace ixroto.wpf
                     // be the one taken.
                     foreach (var _item in e.OldItems)
                     {
-                        var item = (T)_item;
-                        this.Remove(item);
+                        this.Remove((T)_item);
                     }
                     break;
 
