@@ -9,10 +9,10 @@ using System.IO;
 
 namespace ixroto
 {
-	internal class MyTraceLinstener : TextWriterTraceListener
+	internal class MyTraceListener : TextWriterTraceListener
 	{
 		public string path;
-		public MyTraceLinstener(string path)
+		public MyTraceListener(string path)
 		{
 			this.path = path;
 			try
@@ -92,7 +92,7 @@ namespace ixroto
 		public static void setupDebug(string path)
 		{
 			Debug.Listeners.Clear();
-			Debug.Listeners.Add(new MyTraceLinstener(path));
+			Debug.Listeners.Add(new MyTraceListener(path));
 			Debug.AutoFlush = true;
 			SetupE();
 
@@ -108,7 +108,7 @@ namespace ixroto
 		public static void setupTrace(string path)
 		{
 			Trace.Listeners.Clear();
-			Trace.Listeners.Add(new MyTraceLinstener(path));
+			Trace.Listeners.Add(new MyTraceListener(path));
 			Trace.AutoFlush = true;
 			SetupE();
 

@@ -58,11 +58,11 @@ namespace WpfApplication2
 		{
 			// The open polygon is closed before the mode changes, so switching modes never leaves
 			// a half-built polygon taking clicks.
-			StrokeActive();
+			CloseActiveStroke();
 			_InkCanvas.EditingMode = _mode;
 		} // end of method
 
-		void StrokeActive()
+		void CloseActiveStroke()
 		{
 			if( _StrokeActive != null)
 			{
@@ -227,7 +227,7 @@ namespace WpfApplication2
 			else
 			{
 				// Any press with the left button up ends the current polygon.
-				StrokeActive();
+				CloseActiveStroke();
 			} // end of if()
 		} // end of method
 

@@ -80,7 +80,7 @@ namespace ixroto.DHttp
             }
         }
 
-        public void SaveHtml(string _Url, int _HowMuch)
+        public void SaveHtml(string _Url, int _LastPage)
         {
             Uri _Uri = new Uri(_Url);
             MyWebClient _MyWebClient = new MyWebClient();
@@ -88,8 +88,8 @@ namespace ixroto.DHttp
 
             byte[] arr = null;
             // Every "{0}" in the URL is replaced with the page number. For example, start 1, jump
-            // 2 and count 6 request pages 1, 3 and 5; the upper bound is inclusive.
-            for (int i = _StartFromPage; i <= _HowMuch; i += _Jump)
+            // 2 and last page 5 request pages 1, 3 and 5.
+            for (int i = _StartFromPage; i <= _LastPage; i += _Jump)
             {
                 int tries = 0;
                 while (true)
