@@ -64,7 +64,7 @@ namespace ixroto.wpf
             p12.Y = p12.Y + 0.000002;
             p12.X = p12.X + 0.000001;
             p22.X = p22.X + 0.000002;
-            // vvuklаваем к
+            // вычисляем k и b обеих линий
             double k1 = ((p12.Y - p11.Y) / (p12.X - p11.X));
             double b1 = (p11.Y - (k1 * p11.X));
             double k2 = ((p22.Y - p21.Y) / (p22.X - p21.X));
