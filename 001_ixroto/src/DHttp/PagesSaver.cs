@@ -86,13 +86,15 @@ namespace ixroto.DHttp
             MyWebClient _MyWebClient = new MyWebClient();
             _MyWebClient._CookieContainer = _CookieContainer;
 
-            byte[] arr = null;
             // Every "{0}" in the URL is replaced with the page number. For example, start 1, jump
             // 2 and last page 5 request pages 1, 3 and 5.
             for (int i = _StartFromPage; i <= _LastPage; i += _Jump)
             {
+                byte[] arr = null;
                 int tries = 0;
-                while (true)
+                // Tries up to three times without delay, as the list form does; a page that still
+                // fails is reported and skipped.
+                while (tries++ < 3)
                 {
                     try
                     {
@@ -100,18 +102,13 @@ namespace ixroto.DHttp
                         // The query string is also sent as the POST form body.
                         arr = _MyWebClient.UploadValues(
                         _Uri, "POST", HttpUtility.ParseQueryString(_Uri.Query));
+                        break;
                     }
                     catch (WebException ex)
                     {
-                        // Retries on any WebException with no delay, up to three tries; a page
-                        // that still fails is skipped. ex.InnerException is null for an HTTP
-                        // error status.
+                        // ex.InnerException is null for an HTTP error status.
                         Console.WriteLine("Failed " + ex.Message + "\t" + (ex.InnerException != null ? ex.InnerException.Message : ""));
-                        if (++tries < 3)
-                            continue;
-                        arr = null;
                     }
-                    break;
                 }
                 if (arr == null)
                     continue;
