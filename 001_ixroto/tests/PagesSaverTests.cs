@@ -53,9 +53,12 @@ namespace ixroto.Tests
             return listener;
         }
 
-        private static string NewFolder()
+        // A saver that writes into a new folder under the temporary path.
+        private static PagesSaver NewSaver()
         {
-            return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            PagesSaver saver = new PagesSaver();
+            saver._OutputFolder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            return saver;
         }
 
         [Fact]
@@ -64,8 +67,7 @@ namespace ixroto.Tests
             List<string> requests = new List<string>();
             string prefix;
             HttpListener listener = Serve(requests, out prefix);
-            PagesSaver saver = new PagesSaver();
-            saver._OutputFolder = NewFolder();
+            PagesSaver saver = NewSaver();
 
             saver.SaveHtml(new List<string> { prefix + "a?x=1&amp;y=2", prefix + "b" });
             listener.Close();
@@ -81,8 +83,7 @@ namespace ixroto.Tests
             List<string> requests = new List<string>();
             string prefix;
             HttpListener listener = Serve(requests, out prefix);
-            PagesSaver saver = new PagesSaver();
-            saver._OutputFolder = NewFolder();
+            PagesSaver saver = NewSaver();
             saver._CookieContainer = new CookieContainer();
             saver._Jump = 2;
             List<string> data = new List<string>();
@@ -102,8 +103,7 @@ namespace ixroto.Tests
             List<string> requests = new List<string>();
             string prefix;
             HttpListener listener = Serve(requests, out prefix);
-            PagesSaver saver = new PagesSaver();
-            saver._OutputFolder = NewFolder();
+            PagesSaver saver = NewSaver();
             saver._CookieContainer = new CookieContainer();
             saver._CookieContainer.Add(new Uri(prefix), new Cookie("k", "7"));
 
@@ -119,8 +119,7 @@ namespace ixroto.Tests
             List<string> requests = new List<string>();
             string prefix;
             HttpListener listener = Serve(requests, out prefix);
-            PagesSaver saver = new PagesSaver();
-            saver._OutputFolder = NewFolder();
+            PagesSaver saver = NewSaver();
             List<string> data = new List<string>();
             saver._onData += (text, page) => data.Add(page + " " + text);
 
